@@ -98,10 +98,15 @@ namespace Belveza.ECM.PaperlessNGX
                     }
                     result = ( T ) newDic;
                 }
+                else if ( ( obj is long || obj is double ) && !( obj is T ) )
+                {
+                    // Newtonsoft reads JSON integers into object as long and other numbers as
+                    // double, so a number asked for as another type, such as int, is converted.
+                    result = ( T ) System.Convert.ChangeType( obj, System.Nullable.GetUnderlyingType( typeof( T ) ) ?? typeof( T ) );
+                }
                 else
                 {
-                    // Non-object values are cast directly. Newtonsoft reads JSON integers into
-                    // object as long, so asking for int here throws InvalidCastException.
+                    // Other non-object values are cast directly.
                     result = ( T ) Properties[ propName ];
                 }
             }
@@ -249,7 +254,8 @@ namespace Belveza.ECM.PaperlessNGX
             {
                 using ( System.IO.StreamReader sr = new System.IO.StreamReader( fs, Encoding.UTF8 ) )
                 {
-                    PaperlessSettings result = FromJson( sr.ReadToEnd() );
+                    // An empty file deserializes to null and is read as an empty profile.
+                    PaperlessSettings result = FromJson( sr.ReadToEnd() ) ?? new PaperlessSettings();
                     // FileName is marked JsonIgnore, so it is never in the file and is filled in
                     // here from the path that was read.
                     result.FileName = fileName;

@@ -88,9 +88,10 @@ namespace Belveza.ECM.PaperlessNGX.Tests
             new PaperlessSettings { ProfileName = "Office", Alias = "work" }.Save( Path.Combine( dir, "office.json" ) );
             new PaperlessSettings { ProfileName = "Home" }.Save( Path.Combine( dir, "home.json" ) );
             File.WriteAllText( Path.Combine( dir, "notes.txt" ), "not a profile" );
+            File.WriteAllText( Path.Combine( dir, "empty.json" ), "" );
 
             PaperlessSettings[] all = PaperlessSettings.LoadSettings( dir );
-            Assert.Equal( 2, all.Length );
+            Assert.Equal( 3, all.Length );
             Assert.Contains( all, i => i.ProfileName == "Office" && i.FileName == Path.Combine( dir, "office.json" ) );
             Assert.Empty( PaperlessSettings.LoadSettings( Path.Combine( dir, "missing" ) ) );
 
@@ -144,11 +145,12 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         public void AssertPropertyReadsStoredValuesAndDefaults()
         {
             PaperlessSettings settings = PaperlessSettings.FromJson(
-                "{\"Properties\":{\"Inbox\":\"scans\",\"Mapping\":{\"a\":\"b\",\"n\":2}}}" );
+                "{\"Properties\":{\"Inbox\":\"scans\",\"Timeout\":30,\"Mapping\":{\"a\":\"b\",\"n\":2}}}" );
 
             Assert.Equal( "scans", settings.AssertProperty<string>( "inbox", "fallback" ) );
             Assert.Equal( "fallback", settings.AssertProperty( "Outbox", "fallback" ) );
             Assert.Throws<ArgumentNullException>( () => settings.AssertProperty<string>( "Outbox" ) );
+            Assert.Equal( 30, settings.AssertProperty<int>( "Timeout" ) );
 
             Dictionary<string, object> mapping = settings.AssertProperty<Dictionary<string, object>>( "Mapping" );
             Assert.Equal( "b", mapping[ "a" ] );
