@@ -86,17 +86,15 @@ namespace Belveza.ECM.PaperlessNGX
                 // created by reflection and cast to IDictionary.
                 if ( obj is JObject jObject )
                 {
-                    object newDic = System.Activator.CreateInstance( typeof( T ) );
-                    System.Collections.IDictionary dic = ( System.Collections.IDictionary ) newDic;
+                    System.Collections.IDictionary dic = ( System.Collections.IDictionary ) System.Activator.CreateInstance( typeof( T ) );
 
                     foreach ( KeyValuePair<string, JToken> prop in jObject )
                     {
-                        string key = prop.Key;
                         // Only the top level is flattened. A nested object value stays a JSON
                         // token inside the new dictionary.
-                        dic[ key ] = prop.Value.ToObject<object>();
+                        dic[ prop.Key ] = prop.Value.ToObject<object>();
                     }
-                    result = ( T ) newDic;
+                    result = ( T ) dic;
                 }
                 else if ( ( obj is long || obj is double ) && !( obj is T ) )
                 {
