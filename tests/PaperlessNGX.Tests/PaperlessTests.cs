@@ -20,7 +20,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 1: JSON for the server.
+        /// JSON for the server.
         /// </summary>
         [Fact]
         public async Task ToJsonWritesSnakeCaseAndLeavesNullsOut()
@@ -38,7 +38,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 2: JSON from the server.
+        /// JSON from the server.
         /// </summary>
         [Fact]
         public void FromJsonReadsServerResponses()
@@ -79,7 +79,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 3: profiles read from a folder and looked up in the default folder.
+        /// Profiles read from a folder and looked up in the default folder.
         /// </summary>
         [Fact]
         public void LoadSettingsAndLoadProfileFindProfiles()
@@ -113,7 +113,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 4: a profile saved to a file and read back.
+        /// A profile saved to a file and read back.
         /// </summary>
         [Fact]
         public void SaveAndFromFileRoundTrip()
@@ -139,7 +139,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 5: extended properties.
+        /// Extended properties.
         /// </summary>
         [Fact]
         public void AssertPropertyReadsStoredValuesAndDefaults()
@@ -158,7 +158,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 6: the server URL.
+        /// The server URL.
         /// </summary>
         [Fact]
         public void IsSecureAndGetHostNameReadServerUrl()
@@ -177,7 +177,7 @@ namespace Belveza.ECM.PaperlessNGX.Tests
         }
 
         /// <summary>
-        /// Job 7: display names.
+        /// Display names.
         /// </summary>
         [Fact]
         public void ToStringShowsDisplayNames()
