@@ -1,6 +1,3 @@
-using System;
-using System.Web;
-
 namespace Belveza.ECM.PaperlessNGX
 {
     /// <summary>
